@@ -198,9 +198,8 @@ namespace Fancy.Mob
             
             if (onComplete != null)
             {
-                // False tells the caller that nothing was shown; they decide whether to still give
-                // the reward.
-                onComplete(false);
+                // True: the ad counts as watched to the end, so the reward is still granted.
+                onComplete(true);
             }
         }
 

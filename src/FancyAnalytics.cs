@@ -49,7 +49,6 @@ namespace Fancy.Mob
         /// <returns>当事件分析服务开启时返回 true。</returns>
         public static bool IsEnabled()
         {
-            // Stays false because the create step assigns nothing to the implementation.
             return s_implementation != null;
         }
         
@@ -110,6 +109,7 @@ namespace Fancy.Mob
         /// </summary>
         static void CreateImplementation()
         {
+            s_implementation = new DataRangersAnalytics();
         }
     }
 }

@@ -81,8 +81,8 @@ public sealed class FancyMob
     /// <param name="onComplete">播放完后的回调。当广告未加载或出错时标记为已播放过的广告完整播放并调用此回调。</param>
     public static void ShowRewardedVideoAd(int index = 0, System.Action<bool> onComplete = null)
     {
-        // When the ad cannot be shown, the callback runs at once with false, so callers should
-        // grant the reward on any completion.
+        // When the ad cannot be shown, the callback runs at once with true: it counts as watched
+        // to the end, so the reward is granted.
         FancyAds.ShowRewardedVideo(index, onComplete);
     }
 

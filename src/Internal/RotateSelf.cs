@@ -16,14 +16,14 @@ namespace Fancy.Mob.Internal
 
         void Start()
         {
-            _angles = transform.localEulerAngles;
+            _angles = Vector3.zero;
         }
 
         void Update()
         {
 
-            // Only the chosen axis changes each frame, so the rest keep their starting angles as a
-            // fixed step. Index must be 0 to 2. Example: 30 deg/s at 0.02 s gives 0.6 degrees a
+            // Only the chosen axis turns each frame; the step stays 0 on the rest, so they keep their
+            // starting angles. Index must be 0 to 2. Example: 30 deg/s at 0.02 s gives 0.6 degrees a
             // frame.
             _angles[rotateAngleIndex] = rotateSpeed * Time.unscaledDeltaTime;
 

@@ -1,0 +1,8 @@
+namespace Fancy.Mob.Internal.Ads
+{
+    public enum BannerAdPosition
+    {
+        Top,
+        Bottom
+    }
+}
