@@ -110,17 +110,15 @@ namespace Fancy.Mob.Internal
             
                 if (!settings.allowNoInternet)
                 {
-                    // 添加网络检查
-                    FancyInternetCheck internetCheck = gameObject.AddComponent<FancyInternetCheck>();
-
                     if (settings.noInternetUIPrefab == null)
                     {
                         Debug.LogError("无网络连接的 UI 预设体为 null!");
-                        // Returning here leaves the check running without a prefab, so showing the
-                        // notice would fail.
+                        // Without a prefab no notice can be shown, so no check is added.
                         return;
                     }
 
+                    // 添加网络检查
+                    FancyInternetCheck internetCheck = gameObject.AddComponent<FancyInternetCheck>();
                     internetCheck.SetUIPrefab(settings.noInternetUIPrefab);   
                 }
             }
