@@ -95,7 +95,7 @@ namespace Fancy.Mob.Internal.Ads
                 if (response.version == version)
                 {
                     // 游戏新版本上架广告可以发布
-                    if (response.ads_enabled == 1)
+                    if (response.ads_enabled == SERVER_CONFIG_ENABLE_ADS)
                     {
                         Debug.Log("[FancyAds] Unlock ads for version " + version);
                         SaveVersionAsChecked(version);
