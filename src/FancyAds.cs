@@ -156,7 +156,7 @@ namespace Fancy.Mob
             Debug.Log("[FancyAds] Init ads with provider " + s_nativeAds.GetProviderName() + ", autoload: " + autoLoad);
         }
 
-        #region 代码片段：广告展示
+        #region 广告展示
 
         /// <summary>
         /// 检查激励视频广告是否可以播放。
