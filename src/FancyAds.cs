@@ -40,13 +40,13 @@ namespace Fancy.Mob
         {
             if (adSlots == null)
             {
-                // Provider None counts as initialized but leaves the native ads null, so IsEnabled
-                // stays false.
                 throw new Exception("AdSlots is null!");
             }
 
             if (adSlots.Provider == ProviderType.None)
             {
+                // Provider None counts as initialized but leaves the native ads null, so IsEnabled
+                // stays false.
                 s_inited = true;
                 if (onInited != null)
                 {

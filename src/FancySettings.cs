@@ -14,8 +14,7 @@ namespace Fancy.Mob
         // 当没有网络时阻止玩游戏
         public bool allowNoInternet;
         /// <summary>
-        /// Required when allowNoInternet is false; without it the internet check is added but the
-        /// notice prefab is never set.
+        /// Required when allowNoInternet is false; without it no internet check is added.
         /// </summary>
         public GameObject noInternetUIPrefab;
 

@@ -8,8 +8,7 @@ namespace Fancy.Mob.Internal
     public class FancyInternetCheck : MonoBehaviour
     {
         /// <summary>
-        /// Checking stops after 5 reachable results in a row, with one check every 2 s, so about 10
-        /// s in all.
+        /// Checking stops after 5 reachable results, with one check every 2 s, so after 10 s at the least.
         /// </summary>
         private const int MAX_CHECK_TIMES = 5;
         private const float CHECK_WAIT_INTEVAL = 2f;
